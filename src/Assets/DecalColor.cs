@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DecalColor : MonoBehaviour
+{
+    public Color Color = Color.white;
+}

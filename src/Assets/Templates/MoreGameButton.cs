@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MoreGameButton : MonoBehaviour
+{
+    public void OnClick()
+    {
+        Chartboost.ShowMoreApps();
+    }
+}

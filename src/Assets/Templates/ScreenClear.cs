@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class ScreenClear : MonoBehaviour
+{
+    public Transform[] HandPositions;
+    public UIPanel[] Sliders;
+    public int[] StartOffset;
+    public TweenTransform Hand;
+    public int Steep;
+
+    private bool _clear;
+    private float _time;
+
+    public void OnEnable()
+    {
+        Steep = 0;
+
+        for (int i = 0; i < Sliders.Length; i++)
+        {
+            Sliders[i].gameObject.SetActive(true);
+            var o = Sliders[i].clipOffset;
+            o.x = StartOffset[i];
+            Sliders[i].clipOffset = o;
+        }
+        Hand.gameObject.SetActive(false);
+        _clear = false;
+    }
+
+    public void OnClick()
+    {
+        if (_clear)
+            return;
+        Hand.gameObject.SetActive(true);
+        Hand.from = HandPositions[Steep * 2];
+        Hand.to = HandPositions[Steep * 2+ 1];
+        Hand.ResetToBeginning();
+        Hand.PlayForward();
+        _clear = true;
+        _time = 0;
+    }
+
+    public void Update()
+    {
+        if (_clear)
+        {
+            _time += Time.deltaTime * 1f / 0.72f;
+            var offset = Sliders[Steep].clipOffset;
+            offset.x = StartOffset[Steep] * Mathf.Max(1f-_time*2f, -1f);
+            Sliders[Steep].clipOffset = offset;
+            if (_time >= 1)
+            {
+                _clear = false;
+                _time = 0;
+                Steep++;
+                if (Steep >= Sliders.Length)
+                {
+                    Steep = 0;
+                    gameObject.SetActive(false);
+                }
+            }
+        }
+    }
+}
