@@ -184,6 +184,7 @@ public class Scene
         Weapon.ShopTween = shopTween;
         Weapon.Effects = new GameObject[0];
         Urine = Weapon.Urine = Make("UrineStream", Weapon.gameObject, new Vector3(0, 0.5f, -4.5f));
+        Urine.transform.localEulerAngles = new Vector3(-17, 0, 0);
         Box(Urine, new Vector3(0, 0, 2.5f), new Vector3(0.4f, 0.4f, 5)).isTrigger = true;
         var water = Add<WaterCtrl>(Urine);
         water.Character = Character;

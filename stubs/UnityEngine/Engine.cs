@@ -10,12 +10,11 @@ namespace UnityEngine
     {
         internal static readonly List<Object> Doomed = new List<Object>();
 
-        // One frame: physics, Start, Update, due Invokes, then the frame's Destroy calls; the frame's touches and keys end with it.
+        // One frame: Start, physics, Update, due Invokes, then the frame's Destroy calls; the frame's touches and keys end with it.
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
-            Physics.Step(deltaTime);
             var behaviours = GameObject.All.ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
             foreach (var b in behaviours)
                 if (!b.started && b.isActiveAndEnabled)
@@ -23,6 +22,7 @@ namespace UnityEngine
                     b.started = true;
                     b.Call("Start");
                 }
+            Physics.Step(deltaTime);
             foreach (var b in behaviours)
                 if (b.started && b.isActiveAndEnabled)
                     b.Call("Update");
