@@ -30,6 +30,13 @@ public class Jobs : GameTest
         Assert.Null(S.Weapon.BulletObject);
         Play("wait 0.1");
         Assert.NotNull(S.Weapon.BulletObject);
+
+        SwipeWeapon.SetBullet(S.Items.Page1[3].Prefab, S.Items.Page1[3]);
+        var banana = S.Weapon.BulletObject;
+        Play("swipe 480 242 480 330 0.06");
+        Assert.Same(banana, S.Weapon.BulletObject);
+        Play("wait 0.5", "swipe 480 242 480 330 0.06");
+        Assert.Null(S.Weapon.BulletObject);
     }
 
     [Fact]
