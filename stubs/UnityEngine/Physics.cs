@@ -86,15 +86,12 @@ namespace UnityEngine
         public Vector3 size = new Vector3(1, 1, 1);
 
         // The world box: the transformed center and the scaled size, axis-aligned.
-        internal Vector3 Min => transform.TransformPoint(center) - Half;
-        internal Vector3 Max => transform.TransformPoint(center) + Half;
-        Vector3 Half
+        internal (Vector3 min, Vector3 max) Bounds()
         {
-            get
-            {
-                var s = Vector3.Scale(transform.lossyScale, size) / 2;
-                return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
-            }
+            var c = transform.TransformPoint(center);
+            var s = Vector3.Scale(transform.lossyScale, size) / 2;
+            var half = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z));
+            return (c - half, c + half);
         }
 
         internal Rigidbody Body
@@ -136,7 +133,7 @@ namespace UnityEngine
         // Slab test: the distance to where the ray enters the box, the axis of the face it enters by, and that face's coordinate.
         static bool Intersect(Ray ray, BoxCollider c, out float near, out int axis, out float face)
         {
-            Vector3 min = c.Min, max = c.Max;
+            var (min, max) = c.Bounds();
             float far = float.PositiveInfinity;
             near = 0;
             axis = 1;
@@ -163,11 +160,10 @@ namespace UnityEngine
             return true;
         }
 
-        static bool Overlap(BoxCollider a, BoxCollider b)
+        static bool Overlap((Vector3 min, Vector3 max) a, (Vector3 min, Vector3 max) b)
         {
-            Vector3 amin = a.Min, amax = a.Max, bmin = b.Min, bmax = b.Max;
             for (int i = 0; i < 3; i++)
-                if (amin[i] > bmax[i] || bmin[i] > amax[i]) return false;
+                if (a.min[i] > b.max[i] || b.min[i] > a.max[i]) return false;
             return true;
         }
 
@@ -180,13 +176,15 @@ namespace UnityEngine
                 body.transform.position += body.velocity * deltaTime;
             }
             var colliders = Colliders();
+            var boxes = colliders.Select(c => c.Bounds()).ToArray();
+            var bodies = colliders.Select(c => c.Body).ToArray();
             var now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < colliders.Length; i++)
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     BoxCollider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.Body, rb = b.Body;
-                    if (ra == rb || !Overlap(a, b)) continue;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
+                    if (ra == rb || !Overlap(boxes[i], boxes[j])) continue;
                     now.Add((a, b));
                     bool began = !Contacts.Contains((a, b));
                     if (a.isTrigger || b.isTrigger)
@@ -200,8 +198,11 @@ namespace UnityEngine
                         a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject });
                         b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject });
                     }
-                    if (ra == null) PushOut(rb, b, a);
-                    else if (rb == null) PushOut(ra, a, b);
+                    var pushed = ra == null ? rb : rb == null ? ra : null;
+                    if (pushed == null) continue;
+                    PushOut(pushed, boxes[pushed == ra ? i : j], boxes[pushed == ra ? j : i]);
+                    for (int k = 0; k < colliders.Length; k++)
+                        if (bodies[k] == pushed) boxes[k] = colliders[k].Bounds();
                 }
             foreach (var (a, b) in Contacts)
                 if (!now.Contains((a, b)) && (a.isTrigger || b.isTrigger) && a != null && b != null)
@@ -214,9 +215,10 @@ namespace UnityEngine
         }
 
         // A body that meets a collider without one is moved out the shortest way and stops moving into it.
-        static void PushOut(Rigidbody body, BoxCollider mover, BoxCollider wall)
+        static void PushOut(Rigidbody body, (Vector3 min, Vector3 max) mover, (Vector3 min, Vector3 max) wall)
         {
-            Vector3 min = mover.Min, max = mover.Max, wmin = wall.Min, wmax = wall.Max;
+            var (min, max) = mover;
+            var (wmin, wmax) = wall;
             int axis = 0;
             float best = float.PositiveInfinity, shift = 0;
             for (int i = 0; i < 3; i++)
