@@ -288,6 +288,9 @@ public class Jobs : GameTest
         Assert.Contains("money 50$ | health 1 | hearts health01 health02 health02 health02", shown);
         Assert.Contains("volume 0", shown);
         Assert.Contains("shop_Tomato=1", File.ReadAllText(prefs));
+
+        Play("send HUD ResetHeart");
+        Assert.Equal(4, PlayerPrefs.GetInt("Heart", 0));
     }
 
     [Fact]

@@ -36,7 +36,7 @@ public class PP
         set
         {
             _heart = Mathf.Min(value, 4);
-            PlayerPrefs.SetInt("Heart", value);
+            PlayerPrefs.SetInt("Heart", _heart);
             PlayerPrefs.Save();
         }
     }
