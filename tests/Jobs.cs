@@ -165,7 +165,7 @@ public class Jobs : GameTest
 
         var clear = S.ScreenClear.GetComponent<ScreenClear>();
         Play("send ScreenClear OnClick", "wait 1");
-        Assert.Equal((1, -960f), (clear.Steep, clear.Sliders[0].clipOffset.x));
+        Assert.Equal((1, -960f), (clear.Step, clear.Sliders[0].clipOffset.x));
         Assert.Equal(clear.HandPositions[1].position, clear.Hand.transform.position);
         Play("send ScreenClear OnClick", "wait 1");
         Assert.False(S.ScreenClear.activeSelf);

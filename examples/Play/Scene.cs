@@ -130,7 +130,7 @@ public class Scene
         var money = Add<MoneyCtrl>(Make("Money", Ui, new Vector3(300, 280, 0)));
         MoneyLabel = money.Label = Add<UILabel>(money.gameObject);
         var timer = Add<TimerCtrl>(Make("Timer", Ui, new Vector3(0, 280, 0)));
-        TimerLabel = timer.Labrl = Add<UILabel>(timer.gameObject);
+        TimerLabel = timer.Label = Add<UILabel>(timer.gameObject);
         var sound = Add<SoundDisabler>(Make("Sound", Ui, new Vector3(-400, 200, 0)));
         SoundToggle = sound.Toggle = Add<UIToggle>(sound.gameObject);
         Button("SoundButton", sound.gameObject, Vector3.zero, () =>

@@ -6,14 +6,14 @@ public class ScreenClear : MonoBehaviour
     public UIPanel[] Sliders;
     public int[] StartOffset;
     public TweenTransform Hand;
-    public int Steep;
+    public int Step;
 
     private bool _clear;
     private float _time;
 
     public void OnEnable()
     {
-        Steep = 0;
+        Step = 0;
 
         for (int i = 0; i < Sliders.Length; i++)
         {
@@ -31,8 +31,8 @@ public class ScreenClear : MonoBehaviour
         if (_clear)
             return;
         Hand.gameObject.SetActive(true);
-        Hand.from = HandPositions[Steep * 2];
-        Hand.to = HandPositions[Steep * 2+ 1];
+        Hand.from = HandPositions[Step * 2];
+        Hand.to = HandPositions[Step * 2+ 1];
         Hand.ResetToBeginning();
         Hand.PlayForward();
         _clear = true;
@@ -44,17 +44,17 @@ public class ScreenClear : MonoBehaviour
         if (_clear)
         {
             _time += Time.deltaTime * 1f / 0.72f;
-            var offset = Sliders[Steep].clipOffset;
-            offset.x = StartOffset[Steep] * Mathf.Max(1f-_time*2f, -1f);
-            Sliders[Steep].clipOffset = offset;
+            var offset = Sliders[Step].clipOffset;
+            offset.x = StartOffset[Step] * Mathf.Max(1f-_time*2f, -1f);
+            Sliders[Step].clipOffset = offset;
             if (_time >= 1)
             {
                 _clear = false;
                 _time = 0;
-                Steep++;
-                if (Steep >= Sliders.Length)
+                Step++;
+                if (Step >= Sliders.Length)
                 {
-                    Steep = 0;
+                    Step = 0;
                     gameObject.SetActive(false);
                 }
             }
