@@ -133,9 +133,9 @@ public class ThrowWeapon : MonoBehaviour
 		time = (100 * time /2.5f );
 
 		UpdatePos(SnipeRight, SnipeOffset - time , 0);
-		UpdatePos(SnipeLeft, -200 + time, 0);
+		UpdatePos(SnipeLeft, -SnipeOffset + time, 0);
 		UpdatePos(SnipeTop, 0, SnipeOffset - time);
-		UpdatePos(SnipeBottom, 0, -200 + time);
+		UpdatePos(SnipeBottom, 0, -SnipeOffset + time);
 	}
 
 	void UpdatePos(Transform tr, float x, float y)
