@@ -117,8 +117,7 @@ public class CharacterDecalCtrl : MonoBehaviour
 				
 			if (skinnedMeshRenderer != null)
 			{
-				Mesh sharedMesh = null;
-				sharedMesh = skinnedMeshRenderer.sharedMesh;
+				Mesh sharedMesh = skinnedMeshRenderer.sharedMesh;
 
 				if (sharedMesh != null)
 				{

@@ -43,7 +43,7 @@ public class ScreenClear : MonoBehaviour
     {
         if (_clear)
         {
-            _time += Time.deltaTime * 1f / 0.72f;
+            _time += Time.deltaTime / 0.72f;
             var offset = Sliders[Step].clipOffset;
             offset.x = StartOffset[Step] * Mathf.Max(1f-_time*2f, -1f);
             Sliders[Step].clipOffset = offset;
