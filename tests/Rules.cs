@@ -3,11 +3,11 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// The rules and branches the jobs rest on.
+// The rules and branches that the game rests on.
 public class Rules : GameTest
 {
     [Fact]
-    public void J5_TheLastHeartCries50SecondsAndBuyingOneNeeds100()
+    public void TheLastHeartCries50SecondsAndBuyingOneNeeds100()
     {
         PP.Heart = 1;
         PP.Health = 0;
@@ -27,7 +27,7 @@ public class Rules : GameTest
     }
 
     [Fact]
-    public void J6_NoPickupWhileHoldingOrCrouching()
+    public void NoPickupWhileHoldingOrCrouching()
     {
         foreach (var crouch in new[] { false, true })
         {
@@ -43,7 +43,7 @@ public class Rules : GameTest
     }
 
     [Fact]
-    public void J7_NoPurchaseWithoutMoneyAndBoughtPricesHidden()
+    public void NoPurchaseWithoutMoneyAndBoughtPricesHidden()
     {
         PP.Money = 10;
         Tap(880, 580);
@@ -63,7 +63,7 @@ public class Rules : GameTest
     }
 
     [Fact]
-    public void J8_WaterShortensTheCryInsteadOfHurting()
+    public void WaterShortensTheCryInsteadOfHurting()
     {
         S.Beast.GetComponent<BeastAnimator>().Speed = 0;
         S.Urine.GetComponent<WaterCtrl>().IsWater = true;

@@ -6,11 +6,11 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// One test a job of ../shared/JOBS.md, played through the host example's scene.
-public class Jobs : GameTest
+// One test for each thing the game does, played through the host example's scene.
+public class Gameplay : GameTest
 {
     [Fact]
-    public void J1_SwipeThrowsTheBullet()
+    public void SwipeThrowsTheBullet()
     {
         var bullet = S.Weapon.BulletObject;
         Tap(600, 242);
@@ -40,7 +40,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J2_HitTheBeast()
+    public void HitTheBeast()
     {
         Play("swipe 480 242 480 330 0.06", "wait 1");
         Assert.Equal(95, PP.Health);
@@ -64,7 +64,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J3_Miss()
+    public void Miss()
     {
         Play("swipe 480 242 480 300 0.04", "wait 1");
         var lying = Object.FindObjectsOfType<Bullet>().Single(b => b.gameObject != S.Weapon.BulletObject);
@@ -88,7 +88,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J4_BeastBehaviour()
+    public void BeastBehaviour()
     {
         bool walked = false, stopped = false, turned = false, crouched = false;
         int direction = 0;
@@ -112,7 +112,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J5_CryHeartsAndHud()
+    public void CryHeartsAndHud()
     {
         PP.Health = 0;
         Play("wait 0.1");
@@ -142,7 +142,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J6_BeastThrowsBackAndTheScreenIsCleaned()
+    public void BeastThrowsBackAndTheScreenIsCleaned()
     {
         S.Character.Move = true;
         Play("wait 0.02");
@@ -172,7 +172,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J7_Shop()
+    public void Shop()
     {
         Tap(880, 580);
         Play("wait 0.6");
@@ -193,7 +193,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J8_UrineStream()
+    public void UrineStream()
     {
         S.Beast.GetComponent<BeastAnimator>().Speed = 0;
         PP.Money = 1000;
@@ -219,7 +219,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J9_SoundOnOff()
+    public void SoundOnOff()
     {
         Tap(80, 520);
         Assert.Equal((0f, false), (AudioListener.volume, S.SoundToggle.value));
@@ -232,14 +232,14 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J10_MoreGames()
+    public void MoreGames()
     {
         Tap(880, 60);
         Assert.Contains("Chartboost: the more-apps page was asked for", Output.ToString());
     }
 
     [Fact]
-    public void J11_ChargeThrow()
+    public void ChargeThrow()
     {
         Play("touch 150 320");
         Assert.True(S.Sight.activeSelf);
@@ -259,7 +259,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J12_OnScreenLog()
+    public void OnScreenLog()
     {
         for (int i = 1; i <= 12; i++) Log.Trace("line " + i);
         var lines = S.LogLabel.text.Split('\n', StringSplitOptions.RemoveEmptyEntries);
@@ -268,7 +268,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J13_ProgressSurvivesARestart()
+    public void ProgressSurvivesARestart()
     {
         var prefs = Path.Combine(Path.GetTempPath(), "beasties-restart-prefs.txt");
         File.Delete(prefs);
@@ -294,7 +294,7 @@ public class Jobs : GameTest
     }
 
     [Fact]
-    public void J14_EditorAndDebugTools()
+    public void EditorAndDebugTools()
     {
         var container = S.Decals.CharacterDecals[(int)DecalTypes.Tomato];
         var decals = new[] { container.FrontTop, container.FrontCenter, container.FrontBottom, container.BackTop, container.BackCenter, container.BackBottom };
